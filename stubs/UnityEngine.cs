@@ -105,26 +105,27 @@ namespace UnityEngine
     {
         private const string file = "PlayerPrefs.txt";
 
-        private static Dictionary<string, string> Load()
-        {
-            if (!File.Exists(file)) return new Dictionary<string, string>();
-            return File.ReadAllLines(file).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1]);
-        }
+        private static readonly Dictionary<string, string> prefs = File.Exists(file)
+            ? File.ReadAllLines(file).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1])
+            : new Dictionary<string, string>();
 
         public static string GetString(string key, string defaultValue)
         {
             string value;
-            return Load().TryGetValue(key, out value) ? value : defaultValue;
+            return prefs.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
         {
-            Dictionary<string, string> prefs = Load();
             prefs[key] = value;
             File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + p.Value));
         }
 
-        public static void DeleteAll() { File.Delete(file); }
+        public static void DeleteAll()
+        {
+            prefs.Clear();
+            File.Delete(file);
+        }
     }
 
     // Advanced by the host's frame loop.

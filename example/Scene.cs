@@ -103,7 +103,7 @@ public class Scene
         }
         else
         {
-            Debug.Log("unknown command: " + command + "\ncommands: tap, wait SECONDS, " + string.Join(", ", colorNames) + ", rus, eng, reset, yes, no");
+            Debug.Log("unknown command: " + command + "\ncommands: wait SECONDS, " + string.Join(", ", commands.Keys));
         }
     }
 

@@ -114,8 +114,7 @@ public class Game : MonoBehaviour
         set
         {
             _taskType = value;
-            ColorButt _bR = getRandromBut(null);
-            sWord.color = _bR.color;
+            sWord.color = getRandromBut(null).color;
             sColor.color = sWord.color;
             sWord.gameObject.SetActive(value == taskTypes.WORD);
             sColor.gameObject.SetActive(value == taskTypes.COLOR);
@@ -369,10 +368,8 @@ public class Game : MonoBehaviour
         int cc = cgames.Count;
         float width=180/roundTime;
         float wwidth = 180 / roundTime;
-        float t;
-        foreach (float fl in wgames)
+        foreach (float t in wgames)
         {
-            t=(float)fl;
             if (mw == 0 || mw > t)
             {
                 mw = t;
@@ -383,9 +380,8 @@ public class Game : MonoBehaviour
         {
             avgWord = avgWord / wc;
         }
-        foreach (float fl2 in cgames)
+        foreach (float t in cgames)
         {
-            t = (float)fl2;
             if (mc == 0 || mc > t)
             {
                 mc = t;

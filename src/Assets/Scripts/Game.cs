@@ -366,8 +366,8 @@ public class Game : MonoBehaviour
         float avgColor = 0f;
         int wc = wgames.Count;
         int cc = cgames.Count;
-        float width=180/roundTime;
-        float wwidth = 180 / roundTime;
+        float wordWidth=180/roundTime;
+        float colorWidth = 180 / roundTime;
         foreach (float t in wgames)
         {
             if (mw == 0 || mw > t)
@@ -396,15 +396,15 @@ public class Game : MonoBehaviour
         {
             if (avgWord > avgColor)
             {
-                wwidth = (wwidth * avgColor) / avgWord;
+                colorWidth = (colorWidth * avgColor) / avgWord;
             }
             else
             {
-                width = (width * avgWord) / avgColor;
+                wordWidth = (wordWidth * avgWord) / avgColor;
             }
         }
-        wordStat.setValues(mw, avgWord, width);
-        colorStat.setValues(mc,avgColor, wwidth);
+        wordStat.setValues(mw, avgWord, wordWidth);
+        colorStat.setValues(mc,avgColor, colorWidth);
         if (pType == taskTypes.COLOR)
         {
             return "min: " + r2(mc) + "s. avg: " + r2(avgColor) + "s.";

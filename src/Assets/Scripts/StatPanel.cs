@@ -9,8 +9,8 @@ public class StatPanel : MonoBehaviour
     public Text tMin;
     public Text tAvg;
 
-    private float _Min = 0.1f;
-    private float _Avg = 0.1f;
+    private float _targetMin = 0.1f;
+    private float _targetAvg = 0.1f;
 
     private float min
     {
@@ -43,22 +43,22 @@ public class StatPanel : MonoBehaviour
     public void setValues(float pMin,float pAvg,float newHeight)
     {
         pHeight = newHeight;
-        _Min = pMin;
-        _Avg = pAvg;
+        _targetMin = pMin;
+        _targetAvg = pAvg;
     }
     // Update is called once per frame
     void Update()
     {
-        float mMin = (_Min - _cMin);
-        float mAvg = (_Avg - _cAvg);
+        float mMin = (_targetMin - _cMin);
+        float mAvg = (_targetAvg - _cAvg);
 		float dtime=Time.deltaTime;
         if (mMin > 0.001f || mMin < -0.001f)
         {
-            min = Mathf.Lerp(min, _Min, dtime);
+            min = Mathf.Lerp(min, _targetMin, dtime);
         }
         if (mAvg < -0.001f || mAvg > 0.001f)
         {
-            avg = Mathf.Lerp(avg, _Avg, dtime);
+            avg = Mathf.Lerp(avg, _targetAvg, dtime);
         }
     }
 }

@@ -62,8 +62,8 @@ public class Game : MonoBehaviour
 
                     break;
                 case gameMode.RUN:
-                    _bName = getRandromBut(null);
-                    _bColor = getRandromBut(_bName);
+                    _bName = getRandomBut(null);
+                    _bColor = getRandomBut(_bName);
                     _backTimer = roundTime;
                     taskText.text = Language.getColorName(_bName.myColor);
                     taskText.color = _bColor.color;
@@ -114,7 +114,7 @@ public class Game : MonoBehaviour
         set
         {
             _taskType = value;
-            sWord.color = getRandromBut(null).color;
+            sWord.color = getRandomBut(null).color;
             sColor.color = sWord.color;
             sWord.gameObject.SetActive(value == taskTypes.WORD);
             sColor.gameObject.SetActive(value == taskTypes.COLOR);
@@ -244,7 +244,7 @@ public class Game : MonoBehaviour
         colors _col;
         foreach (ColorButt b in buttons)
         {
-            _b = getRandromBut(b);
+            _b = getRandomBut(b);
             _col = _b.myColor;
             _c = _b.color;
             _b.myColor = b.myColor;
@@ -265,7 +265,7 @@ public class Game : MonoBehaviour
         }
     }
 
-    private ColorButt getRandromBut(ColorButt pExButt)
+    private ColorButt getRandomBut(ColorButt pExButt)
     {
         ColorButt res = null;
         while (res == null || (pExButt != null && pExButt == res))
